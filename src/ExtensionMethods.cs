@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input.Touch;
 
 namespace No_Fuel
 {
@@ -16,6 +19,34 @@ namespace No_Fuel
                     list.RemoveAt(i--);
                 }
             }
+        }
+
+        /// <summary>
+        /// The rectangle around a text written in white with its top at y, centred on the screen.
+        /// </summary>
+        public static Rectangle Label(this SpriteBatch spriteBatch, SpriteFont font, string text, int y)
+        {
+            Vector2 size = font.MeasureString(text);
+            return new Rectangle((int)(spriteBatch.GraphicsDevice.Viewport.Width / 2 - size.X / 2), y, (int)size.X, (int)size.Y);
+        }
+
+        public static void DrawLabel(this SpriteBatch spriteBatch, SpriteFont font, string text, int y)
+        {
+            Rectangle label = spriteBatch.Label(font, text, y);
+            spriteBatch.DrawString(font, text, new Vector2(label.X, label.Y), Color.White);
+        }
+
+        /// <summary>
+        /// Whether a finger has just touched the screen inside the label.
+        /// </summary>
+        public static bool Touched(this TouchCollection touchState, Rectangle label)
+        {
+            foreach (TouchLocation location in touchState)
+            {
+                if (location.State == TouchLocationState.Pressed && label.Contains((int)location.Position.X, (int)location.Position.Y))
+                    return true;
+            }
+            return false;
         }
     }
 }
