@@ -22,7 +22,7 @@ namespace No_Fuel
         }
 
         /// <summary>
-        /// The rectangle around a text written in white with its top at y, centred on the screen.
+        /// The rectangle around a text with its top at y, centred on the screen.
         /// </summary>
         public static Rectangle Label(this SpriteBatch spriteBatch, SpriteFont font, string text, int y)
         {
@@ -30,6 +30,9 @@ namespace No_Fuel
             return new Rectangle((int)(spriteBatch.GraphicsDevice.Viewport.Width / 2 - size.X / 2), y, (int)size.X, (int)size.Y);
         }
 
+        /// <summary>
+        /// Writes a text in white with its top at y, centred on the screen.
+        /// </summary>
         public static void DrawLabel(this SpriteBatch spriteBatch, SpriteFont font, string text, int y)
         {
             Rectangle label = spriteBatch.Label(font, text, y);

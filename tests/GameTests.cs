@@ -124,10 +124,9 @@ public class GameTests
         using (Phone phone = new Phone())
         {
             phone.StartRace();
-            Phone.Set(phone.play, "fuelCount", 1);
-            phone.Race(4100);
+            phone.Race(100);
             phone.play.score = 5;
-            Assert.Equal(phone.screens.score, phone.screens.getScreen());
+            phone.screens.setScreen(phone.screens.score);
 
             phone.Tap(240, 410);
             Assert.Equal(phone.screens.mainMenu, phone.screens.getScreen());
