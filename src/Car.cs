@@ -41,8 +41,8 @@ namespace No_Fuel
 
             public void Draw(SpriteBatch spriteBatch)
             {
-                // rect is rebuilt from the current pozice at the full texture size, so it only
-                // follows the car's movement when Draw runs.
+                // rect is rebuilt from the current pozice at the full texture size. Between draws
+                // it follows the car only where Play sets its X and Y in Update.
                 rect = new Rectangle((int)pozice.X, (int)pozice.Y, textura.Width, textura.Height);
                 // Multiplying White by viditelnost scales alpha too, so 0 draws nothing and 1
                 // draws opaque.

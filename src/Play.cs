@@ -203,6 +203,7 @@ namespace No_Fuel
                 smer = (smer + 1f) / 2f;
                 playerCar.pozice.X = smer * base.GraphicsDevice.Viewport.Width - playerCar.textureRect.Width / 2;
                 playerCar.rect.X = (int)playerCar.pozice.X;
+                playerCar.rect.Y = (int)playerCar.pozice.Y;
 
                 // The road scrolls at 0.7 px per ms. The canister moves at the same rate so it
                 // appears fixed to the road.

@@ -69,6 +69,16 @@ public class GameTests
             phone.Race(300);
             Assert.Equal(26, phone.play.score);
             Assert.Equal(phone.screens.play, phone.screens.getScreen());
+
+            // Driven up the screen by tilting, the car picks up a canister where it now is.
+            DesktopPhone.Tilt.Y = 0.4f;
+            Thread.Sleep(300);
+            phone.Race(1000);
+            DesktopPhone.Tilt.Y = -0.6f;
+            Thread.Sleep(300);
+            Phone.Set(phone.play, "kanystrPozice", PlayerPosition(phone));
+            phone.Race(100);
+            Assert.Equal(51, phone.play.score);
         }
     }
 
