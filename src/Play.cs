@@ -48,7 +48,7 @@ namespace No_Fuel
         Vector2 kanystrPozice;
 
         Vector2 boomPosition;
-        Texture2D boomText;
+        Texture2D boomTexture;
         bool boom;
 
         Texture2D black;
@@ -110,7 +110,7 @@ namespace No_Fuel
             score = 0;
 
             scoreFont = base.Game.Content.Load<SpriteFont>("ScoreFont");
-            boomText = base.Game.Content.Load<Texture2D>("IkonaBOOM");
+            boomTexture = base.Game.Content.Load<Texture2D>("IkonaBOOM");
 
             base.LoadContent();
 
@@ -231,7 +231,7 @@ namespace No_Fuel
                     // Auto6.
                     time = random.Next(50, 900);
                     
-                    Texture2D text = base.Game.Content.Load<Texture2D>("Auto" + random.Next(1, 7));
+                    Texture2D carTexture = base.Game.Content.Load<Texture2D>("Auto" + random.Next(1, 7));
                     // New cars start 200 px above the screen, so they enter from off-screen.
                     Vector2 position = new Vector2(-100, -200);
                     int poz = random.Next(1, 6);
@@ -253,7 +253,7 @@ namespace No_Fuel
                     // A new car is added only if its rectangle overlaps no existing car, which
                     // prevents stacked traffic in one lane.
                     misto = true;
-                    Car car = new Car(text, position, 0.4);
+                    Car car = new Car(carTexture, position, 0.4);
                     if (prvni)
                     {
                         cars.Add(car);
@@ -328,9 +328,9 @@ namespace No_Fuel
 
                     // Both hitboxes are shrunk by 10 px on the left, 5 px on the right and 3 px at
                     // the top and bottom, so touching sprite edges do not count as a crash.
-                    Rectangle playerCarSmall = new Rectangle(c.rect.X + 10, c.rect.Y + 3, c.rect.Width - 15, c.rect.Height - 6);
+                    Rectangle carSmall = new Rectangle(c.rect.X + 10, c.rect.Y + 3, c.rect.Width - 15, c.rect.Height - 6);
 
-                    if (playerCarSmall.Intersects(new Rectangle((int)playerCar.pozice.X + 10, (int)playerCar.pozice.Y + 3, playerCar.rect.Width - 15, playerCar.rect.Height - 6)))
+                    if (carSmall.Intersects(new Rectangle((int)playerCar.pozice.X + 10, (int)playerCar.pozice.Y + 3, playerCar.rect.Width - 15, playerCar.rect.Height - 6)))
                     {
                         screenManager.setScreen(screenManager.score);
                         saveScore();
@@ -417,7 +417,7 @@ namespace No_Fuel
                 }
                 if (boom)
                 {
-                    spriteBatch.Draw(boomText, new Rectangle((int)boomPosition.X - 40, (int)boomPosition.Y - 40, boomText.Width / 2, boomText.Height / 2), Color.White);
+                    spriteBatch.Draw(boomTexture, new Rectangle((int)boomPosition.X - 40, (int)boomPosition.Y - 40, boomTexture.Width / 2, boomTexture.Height / 2), Color.White);
                 }
                 spriteBatch.End();
             }
