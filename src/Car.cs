@@ -33,7 +33,7 @@ namespace No_Fuel
                 textureRect = new Rectangle((int)pozice.X, (int)pozice.Y, textura.Width, textura.Height);
                 // The starting hit area is inset 5 px left and right and 10 px top and bottom. A
                 // 50x100 texture gives a 40x80 area starting at (X+5, Y+10).
-                rect = new Rectangle((int)pozice.X+5, (int)pozice.Y+10,(int) textura.Width-10, (int) textura.Height-20);
+                rect = new Rectangle((int)pozice.X+5, (int)pozice.Y+10,textura.Width-10, textura.Height-20);
                 // A value of 1 draws the car fully opaque.
                 viditelnost = 1;
                 score = true;
