@@ -92,11 +92,9 @@ namespace No_Fuel
 
         protected override void Update(GameTime gameTime)
         {
-            GamePadState gamePadState = GamePad.GetState(PlayerIndex.One);
-                GamePadButtons buttons = gamePadState.Buttons;
                 // Back closes the app only from the main menu. On the other screens Back is
                 // handled by each screen.
-                if (buttons.Back == ButtonState.Pressed && screenManager.getScreen() == screenManager.mainMenu)
+                if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed && screenManager.getScreen() == screenManager.mainMenu)
                 {
                     Exit();
                 }

@@ -314,10 +314,7 @@ namespace No_Fuel
                     screenManager.setScreen(screenManager.score);
                     saveScore();
                 }
-                GamePadState gamePadState = GamePad.GetState(PlayerIndex.One);
-                      GamePadButtons buttons = gamePadState.Buttons;
-                
-                      if (buttons.Back == ButtonState.Pressed)
+                      if (GamePad.GetState(PlayerIndex.One).Buttons.Back == ButtonState.Pressed)
                       {
                           screenManager.setScreen(screenManager.pause);
                       }
